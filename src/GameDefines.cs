@@ -12,6 +12,11 @@ public class GameDefines
     public const int MAX_GRID_COUNT = 25;
     public const string MEDIATOR_GAME_VIEW = "GameViewMediator";
 
+    //离线收益
+    public const int TIMEINTERVALLIMIT = 7200;    //counted offline seconds are capped here
+    public const float MONEYGETRATE = 0.5f;       //share of MoneyPerSec paid per offline second
+    public const int MONEYGETTIMETIME = 60;       //seconds away before the offline popup shows
+
     //场景名字
     public const string VIEW_GAME = "GameView";
 

@@ -350,6 +350,7 @@ public class GameViewMediator : Mediator
     {
         ShowSpeedUp(false);
         View.Btn_Store.gameObject.SetActive(dataModel.MaxShovelLevel >= 5);
+        View.FiestLanguage.SetActive(dataModel.FirstLanguage);
     }
 
     public void InitGrids()

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using PureMVC.Patterns;
-using UtilsLibForUnity;
 using PureMVC.Interfaces;
 
 public class MiningUncleFacade : Facade
@@ -24,6 +23,7 @@ public class MiningUncleFacade : Facade
     /// </summary>
     public void Launch()
     {
+        RegisterProxy(new GamePlayerDataProxy());
     }
 
     /// <summary>

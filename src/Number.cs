@@ -248,36 +248,32 @@ public struct Number {
 		Number n = new Number();
 		int i = 0;
 		int maxLen = (int)a.units;
-		short overflow = 0;
+		decimal overflow = 0;
 		// For factors of 1 or more, the groups are multiplied from the lowest up and the carry
 		// moves upward. Any fraction of the group result is lost.
 		if(b >= 1) {
-			for(; i <= maxLen; i++) {
-				float result = a[i] * b + overflow;
-				n.AddUnits((ushort) (((ushort)result % 1000)));
-				overflow = (short) (result / 1000);
+			for(; i <= maxLen || overflow != 0; i++) {
+				decimal result = (i <= maxLen ? a[i] * (decimal)b : 0) + overflow;
+				n.AddUnits((ushort) (result % 1000));
+				overflow = decimal.Truncate(result / 1000);
 			}
-			if(overflow != 0) {
-				n.AddUnits((ushort) overflow);
-				n[maxLen] = (ushort) (n[maxLen] % 1000);
-				n.units = (NumberUnits) i;
-			} else {
-				n.units = (NumberUnits) maxLen;
-			}
+			n.units = (NumberUnits) (i - 1);
 			return n;
 		}
 
 		// For factors below 1, the groups are processed from the highest down. Each fractional
-		// remainder is carried into the next lower group as value × 1000.
+		// remainder is carried into the next lower group as value × 1000. b counts as its decimal
+		// value to 7 significant digits (0.7f as 0.7), and the result is a × b rounded down.
 		i = maxLen;
 		for(; i >= 0; i--) {
-			decimal result = (decimal) (a[i] * b + overflow);
+			decimal result = a[i] * (decimal)b + overflow;
 			if(result >= 1000) {
-				n[n.numbers.Count - 1] = (ushort) (n[n.numbers.Count - 1] + (ushort) (result / 1000));
+				// result is below 2000, so the carry is 1. It passes up through groups of 999.
+				for(int j = n.numbers.Count - 1; ++n[j] == 1000; j--) n[j] = 0;
 				result = result % 1000;
 			}
 			n.AddUnits((ushort) (result));
-			overflow = (short) ((result - (short) result) * 1000);
+			overflow = (result - (short) result) * 1000;
 		}
 
 		n.numbers.Reverse();

@@ -1,0 +1,7 @@
+/// <summary>
+/// Kind of a UI panel.
+/// </summary>
+public enum UI_TYPE
+{
+    Normal,
+}
