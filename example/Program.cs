@@ -28,7 +28,6 @@ public static class Program
                 Console.WriteLine("error: " + error);
                 continue;
             }
-            if (words[0] == "show") continue;
             var after = Screen(null);
             foreach (var entry in after.Where(e => !before.TryGetValue(e.Key, out var old) || old != e.Value)) Console.WriteLine("+ " + entry.Key + entry.Value);
             foreach (var entry in before.Where(e => !after.ContainsKey(e.Key))) Console.WriteLine("- " + entry.Key);
@@ -129,8 +128,11 @@ public static class Program
         var image = go.GetComponent<Image>();
         if (image != null && image.sprite != null) text += " [" + image.sprite.name + "]";
         if (image != null && image.color != Color.white) text += " " + image.color;
+        if (image != null && image.fillAmount != 1) text += " fill " + image.fillAmount.ToString("0.##");
         var slider = go.GetComponent<Slider>();
         if (slider != null) text += " " + slider.value + "/" + slider.maxValue;
+        var grid = go.GetComponent<GridLayoutGroup>();
+        if (grid != null) text += " columns " + grid.constraintCount;
         var animator = go.GetComponent<Animator>();
         if (animator != null && animator.speed != 1) text += " speed " + animator.speed;
         if (go.transform.localEulerAngles != Vector3.zero) text += " rotation " + go.transform.localEulerAngles;

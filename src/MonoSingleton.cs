@@ -28,6 +28,9 @@ public class MonoSingleton<T> : MonoBehaviour where T : MonoSingleton<T>
     }
     public void Awake()
     {
+        // Kept from Awake on, so an instance whose object is later deactivated (the tutorial's,
+        // after its jump button) is still the one returned, not a new empty one.
+        instance = this as T;
         DontDestroyOnLoad(this);
     }
 

@@ -113,7 +113,7 @@ namespace UnityEngine
                 bool engineType = type.Assembly == typeof(Object).Assembly;
                 foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if ((field.Attributes & FieldAttributes.NotSerialized) != 0 || typeof(Events.UnityEvent).IsAssignableFrom(field.FieldType)) continue;
+                    if (field.IsNotSerialized || typeof(Events.UnityEvent).IsAssignableFrom(field.FieldType)) continue;
                     if (!engineType && !field.IsPublic && field.GetCustomAttribute<SerializeField>() == null) continue;
                     field.SetValue(to, Remap(field.GetValue(from), map));
                 }
