@@ -103,21 +103,21 @@ public static class Program
 
     static string Path(Transform t)
     {
-        if (t.parent == null) return t.name;
+        return t.parent == null ? t.name : Path(t.parent) + "/" + Segment(t);
+    }
+
+    // A child's name, or "#N" when a sibling shares it.
+    static string Segment(Transform t)
+    {
         bool shared = Enumerable.Range(0, t.parent.childCount).Count(i => t.parent.GetChild(i).name == t.name) > 1;
-        return Path(t.parent) + "/" + (shared ? "#" + t.GetSiblingIndex() : t.name);
+        return shared ? "#" + t.GetSiblingIndex() : t.name;
     }
 
     static void Walk(Transform t, string path, Dictionary<string, string> screen)
     {
         if (!t.gameObject.activeInHierarchy) return;
         screen[path] = Describe(t.gameObject);
-        for (int i = 0; i < t.childCount; i++)
-        {
-            var child = t.GetChild(i);
-            bool shared = Enumerable.Range(0, t.childCount).Count(j => t.GetChild(j).name == child.name) > 1;
-            Walk(child, path + "/" + (shared ? "#" + i : child.name), screen);
-        }
+        for (int i = 0; i < t.childCount; i++) Walk(t.GetChild(i), path + "/" + Segment(t.GetChild(i)), screen);
     }
 
     static string Describe(GameObject go)

@@ -22,26 +22,26 @@ namespace DG.Tweening
 
         public static TweenerCore<float> DOLocalMoveX(this Transform target, float endValue, float duration)
         {
-            return Start(new TweenerCore<float>(target, () => target.localPosition.x,
-                v =>
-                {
-                    var position = target.localPosition;
-                    position.x = v;
-                    target.localPosition = position;
-                },
-                endValue, duration, value => ToAxis(value, 0), LerpFloat, (a, b) => a + b));
+            return LocalMove(target, 0, endValue, duration);
         }
 
         public static TweenerCore<float> DOLocalMoveY(this Transform target, float endValue, float duration)
         {
-            return Start(new TweenerCore<float>(target, () => target.localPosition.y,
+            return LocalMove(target, 1, endValue, duration);
+        }
+
+        // Moves one axis of the local position: 0 is x, 1 is y.
+        private static TweenerCore<float> LocalMove(Transform target, int axis, float endValue, float duration)
+        {
+            return Start(new TweenerCore<float>(target, () => axis == 0 ? target.localPosition.x : target.localPosition.y,
                 v =>
                 {
                     var position = target.localPosition;
-                    position.y = v;
+                    if (axis == 0) position.x = v;
+                    else position.y = v;
                     target.localPosition = position;
                 },
-                endValue, duration, value => ToAxis(value, 1), LerpFloat, (a, b) => a + b));
+                endValue, duration, value => ToAxis(value, axis), LerpFloat, (a, b) => a + b));
         }
 
         public static TweenerCore<Vector3> DOMove(this Transform target, Vector3 endValue, float duration)
@@ -54,7 +54,7 @@ namespace DG.Tweening
         {
             return Start(new TweenerCore<Vector2>(target, () => target.anchoredPosition,
                 v => target.anchoredPosition = v, endValue, duration, ToVector2,
-                (a, b, t) => a + (b - a) * t, (a, b) => a + b));
+                (a, b, t) => LerpVector3(a, b, t), (a, b) => a + b));
         }
 
         // Image and Text are both Graphics.

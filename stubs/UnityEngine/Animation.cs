@@ -49,11 +49,6 @@ namespace UnityEngine
         [NonSerialized]
         private bool playing;
 
-        public bool isPlaying
-        {
-            get { return playing; }
-        }
-
         public bool Play()
         {
             time = 0;

@@ -40,12 +40,8 @@ namespace UnityEngine
     {
         public AudioClip clip;
 
-        [NonSerialized]
-        public bool isPlaying;
-
         public void Play()
         {
-            isPlaying = clip != null;
         }
     }
 

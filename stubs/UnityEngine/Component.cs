@@ -102,7 +102,6 @@ namespace UnityEngine
 
     public sealed class Coroutine : YieldInstruction
     {
-        internal bool done;
     }
 
     public sealed class WaitForSeconds : YieldInstruction

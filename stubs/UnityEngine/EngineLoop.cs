@@ -28,7 +28,7 @@ namespace UnityEngine
             public MonoBehaviour owner;
             public Stack<IEnumerator> stack = new Stack<IEnumerator>();
             public double resumeAt;
-            public Coroutine handle = new Coroutine();
+            public readonly Coroutine handle = new Coroutine();
         }
 
         internal static double Now
@@ -245,7 +245,6 @@ namespace UnityEngine
                 routine.resumeAt = yielded is WaitForSeconds wait ? Now + wait.seconds : Now + FrameTime;
                 return;
             }
-            routine.handle.done = true;
             routines.Remove(routine);
         }
 

@@ -103,7 +103,6 @@ namespace UnityEngine
     {
         public static Display main { get; } = new Display();
         public int systemWidth { get { return Screen.width; } }
-        public int systemHeight { get { return Screen.height; } }
     }
 
     public class Camera : Behaviour
