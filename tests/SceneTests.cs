@@ -178,28 +178,6 @@ public class SceneTests
     }
 
     [Fact]
-    public void Job25_PostUrlPostsJsonAndReturnsTheReply()
-    {
-        var listener = new HttpListener();
-        int port = 20000 + Environment.ProcessId % 20000;
-        listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-        listener.Start();
-        var served = new Thread(() =>
-        {
-            var context = listener.GetContext();
-            string body = new StreamReader(context.Request.InputStream).ReadToEnd();
-            byte[] reply = Encoding.UTF8.GetBytes("got " + context.Request.ContentType + " " + body);
-            context.Response.OutputStream.Write(reply, 0, reply.Length);
-            context.Response.Close();
-        });
-        served.Start();
-        string answer = GameManager.PostUrl("http://127.0.0.1:" + port + "/score", "{\"money\":\"1K\"}");
-        served.Join();
-        listener.Stop();
-        Assert.Equal("got application/json {\"money\":\"1K\"}", answer);
-    }
-
-    [Fact]
     public void Job26_TheEarthTurnsAndTheAdHintComesEveryThreeMinutes()
     {
         var earth = GameObject.Find("Earth").transform;
@@ -216,5 +194,45 @@ public class SceneTests
         Assert.True(hint.activeSelf);
         SceneFixture.Run(2);
         Assert.False(hint.activeSelf);
+    }
+}
+
+// PostUrl gives up after 800 ms, so it runs after the other tests, with the machine to itself.
+[CollectionDefinition("alone", DisableParallelization = true)]
+public class AloneCollection
+{
+}
+
+[Collection("alone")]
+public class PostTests
+{
+    [Fact]
+    public void Job25_PostUrlPostsJsonAndReturnsTheReply()
+    {
+        var listener = new HttpListener();
+        int port = 20000 + Environment.ProcessId % 20000;
+        listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+        listener.Start();
+        var served = new Thread(() =>
+        {
+            var context = listener.GetContext();
+            string body = new StreamReader(context.Request.InputStream).ReadToEnd();
+            byte[] reply = Encoding.UTF8.GetBytes("got " + context.Request.ContentType + " " + body);
+            context.Response.OutputStream.Write(reply, 0, reply.Length);
+            context.Response.Close();
+        });
+        served.IsBackground = true;
+        served.Start();
+        string answer;
+        try
+        {
+            answer = GameManager.PostUrl("http://127.0.0.1:" + port + "/score", "{\"money\":\"1K\"}");
+            served.Join();
+        }
+        finally
+        {
+            listener.Stop();
+        }
+        Assert.Equal("got application/json {\"money\":\"1K\"}", answer);
     }
 }
