@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using System.Collections.Generic;
 
@@ -249,24 +250,26 @@ public struct Number {
 		int i = 0;
 		int maxLen = (int)a.units;
 		decimal overflow = 0;
-		// For factors of 1 or more, the groups are multiplied from the lowest up and the carry
-		// moves upward. Any fraction of the group result is lost.
+		// For factors of 1 or more, the groups are multiplied by the whole part of b from the
+		// lowest up and the carry moves upward. The fraction of b is multiplied below and added.
 		if(b >= 1) {
 			for(; i <= maxLen || overflow != 0; i++) {
-				decimal result = (i <= maxLen ? a[i] * (decimal)b : 0) + overflow;
+				decimal result = (i <= maxLen ? a[i] * (decimal)Math.Truncate(b) : 0) + overflow;
 				n.AddUnits((ushort) (result % 1000));
 				overflow = decimal.Truncate(result / 1000);
 			}
 			n.units = (NumberUnits) (i - 1);
-			return n;
+			return n + a * (b % 1);
 		}
 
 		// For factors below 1, the groups are processed from the highest down. Each fractional
-		// remainder is carried into the next lower group as value × 1000. b counts as its decimal
-		// value to 7 significant digits (0.7f as 0.7), and the result is a × b rounded down.
+		// remainder is carried into the next lower group as value × 1000. b counts as the shortest
+		// decimal that reads back as the same float (0.7f as 0.7, 1/3f as 0.33333334), and the
+		// result is a × b rounded down.
+		decimal factor = decimal.Parse(b.ToString("R"), NumberStyles.Float);
 		i = maxLen;
 		for(; i >= 0; i--) {
-			decimal result = a[i] * (decimal)b + overflow;
+			decimal result = a[i] * factor + overflow;
 			if(result >= 1000) {
 				// result is below 2000, so the carry is 1. It passes up through groups of 999.
 				for(int j = n.numbers.Count - 1; ++n[j] == 1000; j--) n[j] = 0;
@@ -277,9 +280,10 @@ public struct Number {
 		}
 
 		n.numbers.Reverse();
-		// The list was built high to low, so it is reversed here. The top group is dropped from
-		// units if it became zero. 1000 × 0.5 gives [500] with units 0.
-		n.units = (NumberUnits) (n[maxLen] == 0 && maxLen != 0 ? (maxLen - 1) : maxLen);		
+		// The list was built high to low, so it is reversed here. Top groups that became zero are
+		// dropped from units. 1000 × 0.5 gives [500] with units 0.
+		n.units = (NumberUnits) maxLen;
+		while(n.units > 0 && n[n.units] == 0) n.units--;
 
 		return n;
 	}

@@ -30,7 +30,10 @@ public class NumberTests
     [InlineData("999", 7200f, "7192800")]
     [InlineData("13637", 0.7f, "9545")]
     [InlineData("32858978965153", 0.913f, "30000247795184")]
-    public void MultiplicationKeepsEveryGroupAndCarry(string a, float b, string product)
+    [InlineData("999", 1f / 3f, "333")]
+    [InlineData("1500", 1.5f, "2250")]
+    [InlineData("1000000", 0.0001f, "100")]
+    public void MultiplicationKeepsEveryGroupFractionAndCarry(string a, float b, string product)
     {
         Number result = new Number(a) * b;
         Assert.Equal(product, Digits(result));
