@@ -1,8 +1,9 @@
 // The host's part of the game: the scene and prefabs that Unity's editor would hold for the
-// scripts, declared compactly. A line is "[-]path[@x,y[,w,h]]: Component ...": '-' makes the
-// object inactive, @ sets its position and size. ">name" starts a prefab (registered with
-// Resources when its name is a path), ">" alone goes back to the scene; "." is the prefab's root. Inspector fields left empty are
-// bound to the objects named like them.
+// scripts, declared compactly. A line is "[-]path[@x,y[,w,h]]: Component ... [= text]": '-' makes
+// the object inactive, @ sets its position and size, and the text after " = " is the one typed into
+// its Text. ">name" starts a prefab (registered with Resources when its name is a path), ">" alone
+// goes back to the scene; "." is the prefab's root. Inspector fields left empty are bound to the
+// objects named like them.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,16 +16,18 @@ public static class Scene
 {
     public static readonly Dictionary<string, GameObject> Prefabs = new Dictionary<string, GameObject>();
 
+    // Objects wake in the order listed, as Unity's script execution order would be set for this
+    // game: the save exists before the proxy is made, and the sounds before GameManager starts.
     const string Game = @"
-AppLaunch: AppLaunch
 SaveManager: SaveManager
+AppLaunch: AppLaunch
 DataManager: DataManager
 UIManager: UIManager
 GameView@540,960,1080,1920: Image UIGameView MediationBinder
 GameView/Title/Name: Text
 -GameView/Title/Login
 GameView/Title/Login/Begin: Text
-GameView/Title/Login/LoginText: Text
+GameView/Title/Login/LoginText: Text = Create
 GameView/Text_Level: Text
 GameView/Slider_Level: Slider
 GameView/Money: Text
@@ -42,7 +45,7 @@ GameView/Btn_Ad_SpeedUp: Image Button
 GameView/Btn_Ad_SpeedUp/SpeedUp: Text
 -GameView/Btn_Ad_SpeedUp/Ad: Image
 GameView/Btn_Create: Image Button
-GameView/Btn_Create/CreatText: Text
+GameView/Btn_Create/CreatText: Text = Create
 GameView/Btn_Create/Text: Text
 -GameView/Btn_Create/Ad: Image
 GameView/Btn_Create/Ad/Free: Text
@@ -69,7 +72,7 @@ GameView/EndPos@-300,900
 -GameView/UI_Store
 GameView/UI_Store/Bg: Image
 GameView/UI_Store/Panel/Text_Money: Text
-GameView/UI_Store/Panel/CreatText1: Text
+GameView/UI_Store/Panel/CreatText1: Text = Create
 GameView/UI_Store/Panel/StoreContent
 GameView/UI_Store/Btn_Back: Image Button
 -GameView/UI_Pause
@@ -79,11 +82,11 @@ GameView/UI_Pause/Panel/Btn_Mute/Image: Image
 GameView/UI_Pause/Panel/Btn_Shake: Button
 GameView/UI_Pause/Panel/Btn_Shake/Image: Image
 GameView/UI_Pause/Panel/Btn_Language: Image Button
-GameView/UI_Pause/Panel/Btn_Language/LangueaeText: Text
+GameView/UI_Pause/Panel/Btn_Language/LangueaeText: Text = Language
 GameView/UI_Pause/Panel/Btn_Rank: Image Button
 GameView/UI_Pause/Panel/Btn_Collect: Image Button
-GameView/UI_Pause/Panel/Btn_Collect/PinglunText: Text
-GameView/UI_Pause/Panel/PinglunText1: Text
+GameView/UI_Pause/Panel/Btn_Collect/PinglunText: Text = Rate the game
+GameView/UI_Pause/Panel/PinglunText1: Text = Rate the game
 GameView/UI_Pause/Btn_Back: Image Button
 GameView/UI_Pause/Btn_Back/Close: Text
 -GameView/UI_GetNew
@@ -110,7 +113,7 @@ GameView/UI_GetReward/Get/MissionComplete1: Text
 GameView/UI_GetReward/Get/Btn_Back: Image Button
 GameView/UI_GetReward/Get/Btn_Back/GetMission1: Text
 GameView/UI_GetReward/Get/Btn_Ad_Quintuple: Image Button
-GameView/UI_GetReward/Get/Btn_Ad_Quintuple/missonMoney: Text
+GameView/UI_GetReward/Get/Btn_Ad_Quintuple/missonMoney: Text = Claim
 -GameView/UI_GetStuff
 GameView/UI_GetStuff/Bg: Image
 GameView/UI_GetStuff/Get/Text: Text
@@ -122,9 +125,9 @@ GameView/UI_Tips/Text: Text
 GameView/FiestLanguage
 GameView/FiestLanguage/Btn_IsChinese: Image Button
 GameView/FiestLanguage/Btn_NoChinese: Image Button
-GameManager: GameManager
 AudioController: AudioController
 AudioController/content
+GameManager: GameManager
 AnimationController: AnimationController Animation
 AnimationController/BgContent
 AnimationController/UncleContent
@@ -279,7 +282,8 @@ Icon: Image
                 if (path.Length == 0) prefab = null;
                 continue;
             }
-            var parts = line.Split(':');
+            var typed = line.Split(" = ");
+            var parts = typed[0].Split(':');
             var place = parts[0].TrimStart('-').Split('@');
             var go = place[0] == "." ? prefab : Make(prefab, place[0]);
             if (parts[0].StartsWith("-")) go.SetActive(false);
@@ -293,6 +297,7 @@ Icon: Image
             {
                 go.AddComponent(new[] { typeof(AppLaunch), typeof(GameObject), typeof(Text) }.Select(a => a.Assembly.GetTypes().FirstOrDefault(t => t.Name == type && typeof(Component).IsAssignableFrom(t))).First(t => t != null));
             }
+            if (typed.Length > 1) go.GetComponent<Text>().text = typed[1];
         }
     }
 

@@ -548,8 +548,8 @@ public class GameViewMediator : Mediator
     private void OnClickCreate()
     {
         MonoSingleton<AudioController>.Instance.PlaySound(AudioType.Click);
-        // While the ad badge shows, a tap only checks connectivity and buys nothing. Otherwise it
-        // buys a level-1 shovel and refreshes the price text.
+        // While the ad badge shows, a tap plays the free-shovel ad when the network is reachable.
+        // Otherwise it buys a level-1 shovel and refreshes the price text.
         if (View.Btn_Create.transform.Find("Ad").gameObject.activeSelf == true)
         {
             if (Application.internetReachability == NetworkReachability.NotReachable)
@@ -557,6 +557,8 @@ public class GameViewMediator : Mediator
                 ShowTips(MonoSingleton<LanguageManager>.Instance[24]);
                 return;
             }
+            MonoSingleton<GameManager>.Instance.CallbackType = AdCallbackType.FreeCreate;
+            AdsManager.Instance.ShowAD(1, () => { MonoSingleton<GameManager>.Instance.Mediator.AdCallback();});
         }
         else
         {
@@ -1000,9 +1002,10 @@ public class GameViewMediator : Mediator
 
     public void UpdateMission()
     {
-        // Missions stop past shovel level 201.
-        if (dataModel.MaxShovelLevel > 201)
+        // Past mission 201 the mission panel stays hidden.
+        if (dataModel.MissionLevel > 201)
         {
+            View.UI_Mission.gameObject.SetActive(false);
             return;
         }
 

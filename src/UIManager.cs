@@ -79,12 +79,13 @@ public class UIManager : MonoSingleton<UIManager>
             UIBasePanel _ui = RetrieveUI(UIName);
             return _ui.gameObject;
         }
-        GameObject ui = Instantiate(Resources.Load("Prefabs/UI/" + UIName)) as GameObject;
+        GameObject ui = Resources.Load("Prefabs/UI/" + UIName) as GameObject;
         if (ui == null)
         {
             Debug.Log("====CreateUI object is null!" + UIName);
             return null;
         }
+        ui = Instantiate(ui);
         ui.transform.position = Vector3.zero;
         ui.transform.localScale = Vector3.one;
         // Created hidden. Only Open activates it.

@@ -25,6 +25,7 @@ public class PlayTests
         Assert.DoesNotContain("GridContent/#4", screen);
         Assert.DoesNotContain("GridContent/#1/Icon", screen);
         Assert.Contains("TeachContent/Teach1/Step1 \"Tap Create to buy a tool\"", screen);
+        Assert.DoesNotContain("UI_GetMoney", screen);
     }
 
     [Fact]
@@ -134,6 +135,7 @@ public class PlayTests
         output = game.Play("tap GameView/UI_Mission/Finished/Btn_Complete");
         Assert.Contains("+ GameView/UI_GetReward/Get/Text \"482.081ap\"", output);
         Assert.Contains("- GameView/UI_Mission\n", output);
+        Assert.DoesNotContain("UI_Mission", game.Play("show GameView"));
     }
 
     [Fact]
@@ -197,7 +199,6 @@ public class PlayTests
         string output = game.Play("show GameView/FiestLanguage;tap GameView/FiestLanguage/Btn_NoChinese;tap TeachContent/Btn_Jump;tap GameView/Btn_Create;wait 1;"
             + "drag GameView/GridContent/#0 GameView/GridContent/#1;wait 1");
         Assert.Contains("GameView/FiestLanguage/Btn_NoChinese\n", output);
-        Assert.Contains("+ GameView/Btn_Create/CreatText \"Create\"", output);
         Assert.Contains("- GameView/FiestLanguage\n", output);
         Assert.Contains("+ GameView/UI_GetNew/Get/Name \"Shovel 2\"", output);
         output = game.Play("show GameView;tap GameView/Btn_Pause;tap GameView/UI_Pause/Panel/Btn_Language;tap GameView/Btn_Create;tap GameView/Btn_Create;wait 1;"
@@ -209,7 +210,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void Job17_OfflineEarningsArePaidOnResumeAndDoubledByTheAd()
+    public void Job17_OfflineEarningsArePaidAtStartAndDoubledByTheAd()
     {
         var game = new Game();
         game.SaveWithTools("1000");
@@ -218,11 +219,12 @@ public class PlayTests
             save["MoneyPerSec"] = JObject.FromObject(new Number("10"));
             save["LeftTime"] = DateTime.Now.AddHours(-3);
         });
-        string output = game.Play("resume;tap GameView/UI_GetMoney/Get/Btn_Ad_Double;wait 1;pause;resume");
-        Assert.Contains("+ GameView/Text_Money \"37K\"", output);
-        Assert.Contains("+ GameView/UI_GetMoney/Get/Text \"36K\"", output);
+        string output = game.Play("show GameView;tap GameView/UI_GetMoney/Get/Btn_Ad_Double;wait 1;pause;resume");
+        Assert.Contains("GameView/Text_Money \"37K\"", output);
+        Assert.Contains("GameView/UI_GetMoney/Get/Text \"36K\"", output);
         Assert.Contains("+ GameView/Text_Money \"73K\"", output);
-        Assert.Equal(1, output.Split("+ GameView/UI_GetMoney\n").Length - 1);
+        Assert.Contains("- GameView/UI_GetMoney\n", output);
+        Assert.DoesNotContain("+ GameView/UI_GetMoney\n", output);
     }
 
     [Fact]
@@ -238,6 +240,7 @@ public class PlayTests
         Assert.Contains("AnimationController/UncleContent/Slot0/Uncle/lv \"Lv.1\"", screen);
         Assert.Contains("AnimationController/Count \"1/2\"", screen);
         Assert.Contains("GameView/Text_MPS \"2\"", screen);
+        Assert.Contains("GameView/Btn_Create/CreatText \"Create\"", screen);
         Assert.DoesNotContain("TeachContent/Teach", screen);
         Assert.DoesNotContain("AudioController/content", game.Play("tap GameView/Btn_Create;quit"));
         Assert.Contains("GameView/Text_Money \"400\"", game.Play("show GameView/Text_Money"));
@@ -306,13 +309,37 @@ public class SpeedUpTests
 
 public class FreeShovelTests
 {
-    [Fact]
-    public void Job03_PastTheFreeIntervalTooLittleMoneyShowsTheAdBadge()
+    public const string BadgeThenTap = "wait 121;tap GameView/Btn_Create;tap GameView/Btn_Create;wait 1";
+
+    public static Game ShortOfMoney()
     {
-        string output = new Game().Play("tap TeachContent/Btn_Jump;tap GameView/Btn_Create;tap GameView/Btn_Create;tap GameView/Btn_Create;wait 121;"
-            + "drag GameView/GridContent/#3 GameView/DeleteListener;tap GameView/Btn_Create;tap GameView/Btn_Create;tap GameView/Btn_Create");
+        var game = new Game();
+        game.SaveWithTools("50", 1);
+        return game;
+    }
+
+    [Fact]
+    public void Job03_PastTheFreeIntervalTheAdBadgeGivesAFreeTool()
+    {
+        var game = ShortOfMoney();
+        string output = game.Play(BadgeThenTap);
         Assert.Contains("+ GameView/Btn_Create/Ad\n", output);
-        Assert.Equal(1, output.Split("+ GameView/Text_Money \"80\"").Length - 1);
+        // The gift of job 11 has landed on #1 by then, so #2 is the first free cell.
+        Assert.Contains("+ GameView/GridContent/#2/Icon [Sprite/Shovels/1]", output);
+        Assert.Contains("- GameView/Btn_Create/Ad\n", output);
+        Assert.DoesNotContain("Text_Money", output);
+        Assert.Equal(1, (int)JObject.Parse(File.ReadAllText(game.SaveFile))["BuyTimes"][0]);
+    }
+}
+
+public class FreeShovelOfflineTests
+{
+    [Fact]
+    public void Job03_WithoutANetworkTheAdBadgeGivesNothing()
+    {
+        string output = FreeShovelTests.ShortOfMoney().Play(FreeShovelTests.BadgeThenTap, network: false);
+        Assert.Contains("+ GameView/UI_Tips/Text \"No network connection\"", output);
+        Assert.DoesNotContain("/Icon", output);
     }
 }
 

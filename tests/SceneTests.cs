@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Net;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using PureMVC.Interfaces;
@@ -92,7 +93,8 @@ public class SceneTests
         Assert.True(new Number("1.2 K") == DataManager.RewardDatas[1].MissionReward);
         Assert.Equal(40, DataManager.LevelDatas[1].Exp);
         Assert.Equal("Get a Lv.{0} tool", DataManager.TextData[14].English);
-        Assert.IsType<GamePlayerDataProxy>(MiningUncleFacade.Instance.RetrieveProxy(Proxy.NAME));
+        var proxy = MiningUncleFacade.Instance.RetrieveProxy(Proxy.NAME);
+        Assert.Same(GamePlayerDataModel.Instance, typeof(GamePlayerDataProxy).GetField("Model", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(proxy));
         Assert.IsType<GameViewMediator>(MiningUncleFacade.Instance.RetrieveMediator(GameDefines.MEDIATOR_GAME_VIEW));
         Assert.Equal(197, GameManager.Instance.GameView.StoreContent.childCount);
     }
@@ -152,6 +154,7 @@ public class SceneTests
         EngineLoop.Frame();
         Assert.Null(ui.RetrieveUI("Panel"));
         Assert.True(reopened == null);
+        Assert.Null(ui.Open("Nope"));
     }
 
     [Fact]

@@ -135,6 +135,8 @@ namespace UnityEngine
             if (loading || component.awoken || component.destroyed || !component.gameObject.activeInHierarchy) return;
             component.awoken = true;
             if (component is Behaviour behaviour) Send(behaviour, "Awake");
+            // As in Unity, each script hears OnApplicationPause(false) just after its Awake.
+            if (component is MonoBehaviour script && !component.destroyed) Send(script, "OnApplicationPause", false);
             if (!component.destroyed && component.gameObject.activeInHierarchy) Guard(component.Enabled);
         }
 
