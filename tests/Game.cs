@@ -18,11 +18,12 @@ public sealed class Game
 
     // Commands are separated by ';'. Returns what the host printed: "ready", then each command's
     // answer ending in "ok".
-    // Without network, the game runs in a network namespace of its own.
+    // Without network, the game runs in a network namespace of its own (unshare -rn: in a user
+    // namespace of its own, so no root is needed).
     public string Play(string commands, string language = "C.UTF-8", bool network = true)
     {
         string example = Path.Combine(AppContext.BaseDirectory, "example.dll");
-        var start = new ProcessStartInfo(network ? "dotnet" : "unshare", (network ? "" : "-n dotnet ") + example)
+        var start = new ProcessStartInfo(network ? "dotnet" : "unshare", (network ? "" : "-rn dotnet ") + example)
         {
             RedirectStandardInput = true,
             RedirectStandardOutput = true,
