@@ -109,7 +109,7 @@ public class ActionListener : MonoBehaviour, IDropHandler, IPointerEnterHandler,
 
         money.GetComponent<Text>().text = count.ToString();
 
-        money.DOScale( 1, 0.2f ).ChangeStartValue(0, -1);
+        money.DOScale( 1, 0.2f ).ChangeStartValue(Vector3.zero, -1);
 
         yield return new WaitForSeconds( 0.5f );
 

@@ -424,7 +424,7 @@ public class GameViewMediator : Mediator
             
             // A store shovel unlocks once the best owned shovel is three levels above it.
             // UpdateStore uses the same rule, so this tip shows the level needed.
-            btn_lock.onClick.AddListener(() => ShowTips(string.Format(MonoSingleton<LanguageManager>.Instance[27], (data.Level + 3).ToString())));
+            btn_lock.onClick.AddListener(() => ShowTips(string.Format(MonoSingleton<LanguageManager>.Instance[25], (data.Level + 3).ToString())));
         }
 
         UpdateStore();

@@ -40,7 +40,7 @@ public class GoldController : MonoBehaviour {
 			// Each coin moves half of what is still pending, and the tenth moves the whole
 			// remainder, so the pending amount drains toward zero. With 800 pending, coins one to
 			// nine move 400, 200, 100 and so on, and the tenth moves what is left.
-			Number money = index == 9 ? GamePlayerDataModel.Instance.MoneyCollection : GamePlayerDataModel.Instance.MoneyCollection / 2f;
+			Number money = index == 10 ? GamePlayerDataModel.Instance.MoneyCollection : GamePlayerDataModel.Instance.MoneyCollection / 2f;
 			GameManager.Instance.Mediator.UpdateMoneyCollection(money, OperationMode.Subtract);
 			GameManager.Instance.Mediator.UpdateMoney(money, OperationMode.Add);
 

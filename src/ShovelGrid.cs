@@ -83,7 +83,7 @@ public class ShovelGrid : MonoBehaviour, IPointerDownHandler, IDragHandler, IDro
 
 	public void ShowLevelAnim(bool state) {
 		// Stops any running fade so that a new show or hide doesn't race the old OnComplete.
-		Level.transform.DOKill();
+		Level.DOKill();
 		if (state) {
 			Level.gameObject.SetActive(true);
 			Level.transform.GetComponent<Text>().DOColor(Color.yellow, 0.2f).ChangeStartValue(Color.clear);
@@ -134,13 +134,14 @@ public class ShovelGrid : MonoBehaviour, IPointerDownHandler, IDragHandler, IDro
 			Container.Uncle.Uncle.fillingAmount = GameTime / Container.Data.Time;
 		}
 
-		// Each finished cycle resets the timer and adds Reward to pending money. Container.Uncle
-		// is dereferenced here without a null check.
+		// Each finished cycle resets the timer and adds Reward to pending money.
 		if (Container.IsWorking && GameTime >= Container.Data.Time) {
 			GameTime = 0;
 			Number money = Container.Data.Reward;
 			GameManager.Instance.Mediator.UpdateMoneyCollection(money, OperationMode.Add);
-			Container.Uncle.Uncle.ShowReward(money);
+			if (Container.Uncle != null) {
+				Container.Uncle.Uncle.ShowReward(money);
+			}
 		}
 	}
 

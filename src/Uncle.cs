@@ -23,6 +23,8 @@ public class Uncle : MonoBehaviour {
 		reward.SetActive(true);
 		var text = reward.transform.Find("Text").GetComponent<Text>();
 		var icon = reward.transform.Find("Icon").GetComponent<Image>();
+		text.DOKill();
+		icon.DOKill();
 		text.DOFade(1, 0.1f);
 		icon.DOFade(1, 0.1f);
 		text.text = money.ToString();

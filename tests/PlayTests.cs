@@ -148,7 +148,7 @@ public class PlayTests
             + "tap GameView/UI_GetStuff/Get/Btn_Back;wait 1;drag GameView/GridContent/#2 GameView/GridContent/#3;wait 1;drag GameView/GridContent/#1 GameView/GridContent/#3;wait 1");
         Assert.Contains("GameView/GridContent columns 2", output);
         Assert.Contains("+ GameView/Text_Level \"Lv.3\"\n+ GameView/Slider_Level 29/60\n+ GameView/GridContent columns 3", output);
-        Assert.Contains("+ GameView/UI_GetStuff/Get/Text \"New cell! Unlocks at Lv.{0}\"", output);
+        Assert.Contains("+ GameView/UI_GetStuff/Get/Text \"New cell!\"", output);
         Assert.Contains("+ GameView/GridContent/#4/Bottom", output);
         Assert.Contains("+ GameView/Text_Level \"Lv.4\"\n+ GameView/Slider_Level 39/80", output);
         Assert.Contains("+ AnimationController/Count \"0/3\"", output);
@@ -172,7 +172,7 @@ public class PlayTests
         Assert.Contains("+ GameView/Text_Money \"9.8K\"", output);
         Assert.Contains("+ GameView/UI_Store/Panel/StoreContent/#0/Btn_Buy/Text \"400\"", output);
         Assert.Contains("+ GameView/GridContent/#1/Icon [Sprite/Shovels/2]", output);
-        Assert.Contains("+ GameView/UI_Tips/Text \"New cell! Unlocks at Lv.8\"", output);
+        Assert.Contains("+ GameView/UI_Tips/Text \"Unlocks at Lv.8\"", output);
         Assert.Contains("- GameView/UI_Store\n", output);
     }
 

@@ -139,7 +139,7 @@ namespace DG.Tweening
             }
         }
 
-        // A number is a uniform vector.
+        // A number is no vector: ChangeStartValue refuses it, as DOTween does.
         private static Vector3 ToVector3(object value)
         {
             switch (value)
@@ -149,8 +149,7 @@ namespace DG.Tweening
                 case Vector2 v2:
                     return new Vector3(v2.x, v2.y, 0f);
                 default:
-                    float f = ToFloat(value);
-                    return new Vector3(f, f, f);
+                    throw new InvalidCastException();
             }
         }
 
